@@ -23,11 +23,10 @@ namespace API_Console_Example
                 Console.WriteLine("Retrieving measurements...");
                 // skip=0 with take=100 asks for the first page only; Total reports the full count,
                 // so reading further pages means raising skip by 100 each time.
-                using (var response = await httpClient.GetAsync(new Uri("https://measurements.example/api/v1/measurements?take=100&skip=0")))
+                using (var response = await httpClient.GetAsync(new Uri((args.Length > 0 ? args[0] : "https://measurements.example") + "/api/v1/measurements?take=100&skip=0")))
                 {
+                    response.EnsureSuccessStatusCode();
                     var contentString = await response.Content.ReadAsStringAsync();
-                    // The body is parsed even when the status is not a success; then Data may be
-                    // null and the count line throws.
                     var apiResponse = JsonConvert.DeserializeObject<DalviFenApiResponse>(contentString);
                     Console.WriteLine($"Number of measurements received in this request: {apiResponse.Data.Count.ToString()}");
                     Console.WriteLine($"Total number of measurements: {apiResponse.Total.ToString()}");

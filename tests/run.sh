@@ -8,7 +8,7 @@ printf '[%s{}]' "$(printf '{},%.0s' $(seq 149))" >"$tmp/data.json"
 url=http://127.0.0.1:5081 passed=0 failed=0 server=
 trap 'kill $server 2>/dev/null; rm -rf "$tmp"' EXIT
 serve() { # starts the stand-in for example@example.com with password $1 and waits until it answers
-  dotnet run stubs/MeasurementsServer.cs --urls $url --User example@example.com --Password "$1" --Data "$tmp/data.json" >"$tmp/server.log" 2>&1 &
+  dotnet run stubs/MeasurementsServer.cs --urls $url --User example@example.com --Password "$1" --Data "$tmp/data.json" >/dev/null 2>&1 &
   server=$!
   for _ in $(seq 120); do curl -s -o /dev/null $url && break; sleep 1; done
 }

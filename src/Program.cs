@@ -28,8 +28,8 @@ namespace API_Console_Example
                     response.EnsureSuccessStatusCode();
                     var contentString = await response.Content.ReadAsStringAsync();
                     var apiResponse = JsonConvert.DeserializeObject<DalviFenApiResponse>(contentString);
-                    Console.WriteLine($"Number of measurements received in this request: {apiResponse.Data.Count.ToString()}");
-                    Console.WriteLine($"Total number of measurements: {apiResponse.Total.ToString()}");
+                    Console.WriteLine($"Number of measurements received in this request: {apiResponse.Data.Count}");
+                    Console.WriteLine($"Total number of measurements: {apiResponse.Total}");
                 }
             }
             // Holds the console window open until Enter is pressed.
